@@ -52,8 +52,7 @@ namespace Brironix.ERPAnalyser.Probe
             // used.
             var menus = Db.GetTable<Menu>().ToList().Where(menu =>
             {
-                var r = new Regex(@"Ice\.UI\.UD[0-9A]+Entry\.dll");
-                return r.IsMatch(menu.Program);
+                return new Regex(@"Ice\.UI\.UD[0-9A]+Entry\.dll").IsMatch(menu.Program);
             }).GroupBy(menu => menu.Program);
             foreach (var menu in menus)
             {
